@@ -312,7 +312,7 @@ public class MF_frmUnitHoldings : BasePage
             drDelButton["nColId"] = "100001";
             dtColumnsTable.Rows.Add(drDelButton);
             DataRow drDelButton2 = dtColumnsTable.NewRow();
-            drDelButton["nColId"] = "100002";
+            drDelButton2["nColId"] = "100002";
             dtColumnsTable.Rows.Add(drDelButton2);
             foreach (DataRow dr in dtColumnsTable.Rows)
             {
