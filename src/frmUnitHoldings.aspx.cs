@@ -111,6 +111,10 @@ public class MF_frmUnitHoldings : BasePage
         try
         {
             SetACLRestrictions();
+            if (!GenericConfigManager.IsAdminUser && IsInactiveUser)
+            {
+                IsPurchaseAllowed = false;
+            }
             if (!IsPostBack)
             {
                 if (GenericConfigManager.IsAdminUser)
@@ -143,10 +147,6 @@ public class MF_frmUnitHoldings : BasePage
                     tdddlColorCodeAll.Visible = false;
                 }
                 LoadUnitHoldings(0, true);
-            }
-            if (!GenericConfigManager.IsAdminUser && IsInactiveUser)
-            {
-                IsPurchaseAllowed = false;
             }
             txtFolioNo.Enabled = true;
         }
@@ -279,6 +279,11 @@ public class MF_frmUnitHoldings : BasePage
                 {
                     imgExcel.Visible = true;
                     imgPrint.Visible = true;
+                }
+                else
+                {
+                    imgExcel.Visible = false;
+                    imgPrint.Visible = false;
                 }
             }
         }
