@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="MF_frmUnitHoldings" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MF_frmUnitHoldings" EnableEventValidation="false" %>
 <%@ Register Src="~/UserControls/ClientIdUC.ascx" TagName="ClientIdUC" TagPrefix="uc1" %>
 <%@ Register Assembly="UnitHoldings" Namespace="FTWebControl" TagPrefix="ft" %>
 <!DOCTYPE html>
