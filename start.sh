@@ -63,13 +63,29 @@ rm -rf "$RUN/admin"
 cp -r "$ROOT/src" "$RUN/admin"
 sed -i 's|key="IsAdminUser" value="false"|key="IsAdminUser" value="true"|' "$RUN/admin/web.config"
 
-for site in client admin; do
-    if [ $site = client ]; then dir=$ROOT/src port=$((CLIENT_PORT + 1000)); else dir=$RUN/admin port=$((ADMIN_PORT + 1000)); fi
-    MONO_IOMAP=all nohup fastcgi-mono-server4 "/applications=/:$dir/" "/socket=tcp:127.0.0.1:$port" \
-        >"$RUN/mono-$site.log" 2>&1 &
-    echo $! >"$RUN/mono-$site.pid"
-done
+start_site() {
+    nohup fastcgi-mono-server4 "/applications=/:$2/" "/socket=tcp:127.0.0.1:$(($3 + 1000))" >"$RUN/mono-$1.log" 2>&1 &
+    echo $! >"$RUN/mono-$1.pid"
+}
+start_site client "$ROOT/src" "$CLIENT_PORT"
+start_site admin "$RUN/admin" "$ADMIN_PORT"
 
+# nginx: one server a site, handing the pages to that site's fastcgi-mono-server4
+server_block() {
+    cat <<CONF
+    server {
+        listen 127.0.0.1:$1;
+        root $2;
+        location /stubs/ { alias $ROOT/stubs/; }
+        location / {
+            fastcgi_pass 127.0.0.1:$(($1 + 1000));
+            include /etc/nginx/fastcgi_params;
+            fastcgi_param PATH_INFO "";
+            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+        }
+    }
+CONF
+}
 mkdir -p "$RUN/tmp"
 cat >"$RUN/nginx.conf" <<CONF
 user root;
@@ -85,28 +101,8 @@ http {
     proxy_temp_path $RUN/tmp/proxy;
     uwsgi_temp_path $RUN/tmp/uwsgi;
     scgi_temp_path $RUN/tmp/scgi;
-    server {
-        listen 127.0.0.1:$CLIENT_PORT;
-        root $ROOT/src;
-        location /stubs/ { alias $ROOT/stubs/; }
-        location / {
-            fastcgi_pass 127.0.0.1:$((CLIENT_PORT + 1000));
-            include /etc/nginx/fastcgi_params;
-            fastcgi_param PATH_INFO "";
-            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
-        }
-    }
-    server {
-        listen 127.0.0.1:$ADMIN_PORT;
-        root $RUN/admin;
-        location /stubs/ { alias $ROOT/stubs/; }
-        location / {
-            fastcgi_pass 127.0.0.1:$((ADMIN_PORT + 1000));
-            include /etc/nginx/fastcgi_params;
-            fastcgi_param PATH_INFO "";
-            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
-        }
-    }
+$(server_block "$CLIENT_PORT" "$ROOT/src")
+$(server_block "$ADMIN_PORT" "$RUN/admin")
 }
 CONF
 nginx -c "$RUN/nginx.conf" -p "$RUN"
@@ -114,7 +110,8 @@ nginx -c "$RUN/nginx.conf" -p "$RUN"
 # Wait until both sites answer (the first request compiles the pages)
 for port in "$CLIENT_PORT" "$ADMIN_PORT"; do
     for _ in $(seq 1 120); do
-        code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$port/frmUnitHoldings.aspx" || true)
+        code=$(curl -s -L -b "" -o /dev/null -w '%{http_code}' \
+            "http://127.0.0.1:$port/SignIn.axd?UserId=INV003&GroupId=G1&XPlazaGroupId=1&MFExchangeId=1" || true)
         [ "$code" = 200 ] && break
         sleep 1
     done
