@@ -804,9 +804,9 @@ public class MF_frmUnitHoldings : BasePage
                     {
                         if (!IsPurchaseAllowed)
                         {
-                            if (intDelColIndex != -1)
+                            if (intGoColIndex != -1)
                             {
-                                grRow.Cells[intDelColIndex].Text = "";
+                                grRow.Cells[intGoColIndex].Text = "";
                             }
                         }
                         else

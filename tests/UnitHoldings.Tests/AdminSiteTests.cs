@@ -66,6 +66,7 @@ namespace UnitHoldings.Tests
 
             objPage = new PageSession(PageSession.AdminSite, DEALER + "36");
             Assert.DoesNotContain("btn_buy", objPage.Html);
+            Assert.Contains("DelHolding$5", objPage.Html);
         }
 
         [Fact]
