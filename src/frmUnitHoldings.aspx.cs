@@ -1288,7 +1288,7 @@ public class MF_frmUnitHoldings : BasePage
                 pnlUnitHoldings.Visible = false;
                 pnlHoldingDetails.Visible = true;
             }
-            else if (strTransactionType == "DelHolding")
+            else if (strTransactionType == "DelHolding" && isDelAllowed)
             {
                 if (strTransact != "OFFLINE")
                 {
@@ -1553,15 +1553,6 @@ public class MF_frmUnitHoldings : BasePage
                 lblSchemeNameVal.Text = e.Row.Cells[0].Text;
                 DataRowView drv = (DataRowView)e.Row.DataItem;
 
-                if (drv["Transaction Type"].ToString() == "P" || drv["Transaction Type"].ToString() == "DR" || drv["Transaction Type"].ToString() == "SIP" || drv["Transaction Type"].ToString() == "TI" || drv["Transaction Type"].ToString() == "SI" || drv["Transaction Type"].ToString() == "IH" || drv["Transaction Type"].ToString() == "MF" || drv["Transaction Type"].ToString() == "EHA")
-                {
-                    dblTotalUnits = dblTotalUnits + Convert.ToDouble(drv["Units"]);
-                }
-                else
-                {
-                    dblTotalUnits = dblTotalUnits - Convert.ToDouble(drv["Units"]);
-                }
-
                 if (!string.IsNullOrEmpty(drv["sNAV"].ToString()))
                 {
                     lblNAV.Text = (drv["sNAV"].ToString()) + " as on " + (drv["dtNAVDate"].ToString());
@@ -1577,6 +1568,17 @@ public class MF_frmUnitHoldings : BasePage
             if (e.Row.RowType == DataControlRowType.Footer)
             {
                 e.Row.Font.Bold = true;
+                foreach (DataRow drv in ((DataTable)grdUnitHoldingDetails.DataSource).Rows)
+                {
+                    if (drv["Transaction Type"].ToString() == "P" || drv["Transaction Type"].ToString() == "DR" || drv["Transaction Type"].ToString() == "SIP" || drv["Transaction Type"].ToString() == "TI" || drv["Transaction Type"].ToString() == "SI" || drv["Transaction Type"].ToString() == "IH" || drv["Transaction Type"].ToString() == "MF" || drv["Transaction Type"].ToString() == "EHA")
+                    {
+                        dblTotalUnits = dblTotalUnits + Convert.ToDouble(drv["Units"]);
+                    }
+                    else
+                    {
+                        dblTotalUnits = dblTotalUnits - Convert.ToDouble(drv["Units"]);
+                    }
+                }
                 e.Row.Cells[4].Text = dblTotalUnits.ToString("0.0000");
                 if (lblNAV.Text.Trim() != string.Empty)
                 {

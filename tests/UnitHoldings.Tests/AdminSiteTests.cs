@@ -63,6 +63,9 @@ namespace UnitHoldings.Tests
             objPage = new PageSession(PageSession.AdminSite, DEALER + "29");
             Assert.DoesNotContain("DelHolding$", objPage.Html);
             Assert.Contains("btn_buy_enabled.jpg", objPage.Html);
+            // A delete posted without the right deletes nothing either.
+            objPage.PostBack("grdUnitHoldings", "DelHolding$5");
+            Assert.Contains("2002001", ClientSiteTests.Folios(objPage));
 
             objPage = new PageSession(PageSession.AdminSite, DEALER + "36");
             Assert.DoesNotContain("btn_buy", objPage.Html);

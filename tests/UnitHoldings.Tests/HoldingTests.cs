@@ -45,7 +45,10 @@ namespace UnitHoldings.Tests
         {
             PageSession objPage = ViewHolding("1001001");
             Assert.Equal("SIP (Installment 1 of 12)", objPage.Rows("grdUnitHoldingDetails")[2][1]);
+            // Every page shows the value of all the holding's units, not of the page's alone.
+            Assert.Equal("13537.02", Label(objPage, "lblHoldings"));
             objPage.PostBack("grdUnitHoldingDetails", "Page$2");
+            Assert.Equal("13537.02", Label(objPage, "lblHoldings"));
             Assert.Equal(new[] { "SIP (Installment 10 of 12)", "SIP (Installment 11 of 12)", "SIP (Installment 12 of 12)", "R", "" },
                          objPage.Rows("grdUnitHoldingDetails").Skip(1).Select(arrRow => arrRow[1]).ToArray());
             Assert.Equal("Aurora Bluechip Fund - Growth", Label(objPage, "lblSchemeNameVal"));
