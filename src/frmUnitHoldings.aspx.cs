@@ -126,9 +126,9 @@ public class MF_frmUnitHoldings : BasePage
                 {
                     trFolio.Visible = false;
                 }
-                SetFocus();
                 BindDropDownList();
                 BindExchangeList();
+                SetFocus();
                 EnableDisableTransModeFields();
                 imgPrint.ImageUrl = IMAGESFolder + "print.gif";
                 imgExcel.ImageUrl = IMAGESFolder + "excel.gif";                
@@ -467,7 +467,7 @@ public class MF_frmUnitHoldings : BasePage
                     {
                         e.Row.Cells[iColorCodeDescIndex].Visible = false;
                     }
-                    else if (MFConfigManager.MF_SEBI_COLOR_CODE != "No" && e.Row.Cells[iColorCodeDescIndex] != null && 
+                    else if (MFConfigManager.MF_SEBI_COLOR_CODE != "No" && iColorCodeDescIndex != -1 && 
                         dtColorCode.Rows.Count > 0)
                     {
                         foreach (DataRow dr in dtColorCode.Rows)
@@ -1133,29 +1133,29 @@ public class MF_frmUnitHoldings : BasePage
                     if (strHeaderText == "224")
                     {
                         objSum = dtMainRecords.Compute("Sum([224])", "1=1");
-                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum).ToString("N");
+                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum == DBNull.Value ? 0 : objSum).ToString("N");
                     }
                     else if (strHeaderText == "227")
                     {
                         objSum = dtMainRecords.Compute("Sum([227])", "1=1");
-                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum).ToString("N");
+                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum == DBNull.Value ? 0 : objSum).ToString("N");
                     }
                     else if (strHeaderText == "228")
                     {
                         objSum = dtMainRecords.Compute("Sum([228])", "1=1");
-                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum).ToString("N");
+                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum == DBNull.Value ? 0 : objSum).ToString("N");
                         grRow.Cells[iColFootIndex].CssClass = GetAmountColumnIndicatorCSS(grRow.Cells[iColFootIndex].Text);
                     }
                     else if (strHeaderText == "229")
                     {
                         objSum = dtMainRecords.Compute("Sum([229])", "1=1");
-                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum).ToString("N");
+                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum == DBNull.Value ? 0 : objSum).ToString("N");
                         grRow.Cells[iColFootIndex].CssClass = GetAmountColumnIndicatorCSS(grRow.Cells[iColFootIndex].Text);
                     }
                     if (strHeaderText == "230")
                     {
                         objSum = dtMainRecords.Compute("Sum([230])", "1=1");
-                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum).ToString("N");
+                        grRow.Cells[iColFootIndex].Text = Convert.ToDouble(objSum == DBNull.Value ? 0 : objSum).ToString("N");
                         grRow.Cells[iColFootIndex].CssClass = GetAmountColumnIndicatorCSS(grRow.Cells[iColFootIndex].Text);
                     }
 
@@ -1283,7 +1283,7 @@ public class MF_frmUnitHoldings : BasePage
 
             if (strTransactionType == "View")
             {
-                ViewState["HoldingDetailsKey"] = new string[] { strSchemeCode, strUserId, strGroupId, strAMCCode, strFolioNo };
+                ViewState["HoldingDetailsKey"] = new string[] { strSchemeCode, strUserId, strGroupId, strAMCCode, strFolioNo, strExchangeCode };
                 BindData(strSchemeCode, strUserId, strGroupId, strAMCCode, strFolioNo, strExchangeCode);
                 pnlUnitHoldings.Visible = false;
                 pnlHoldingDetails.Visible = true;
@@ -1500,6 +1500,7 @@ public class MF_frmUnitHoldings : BasePage
     {
         grdUnitHoldings.Visible = false;
         ddlExchange.SelectedIndex = 0;
+        EnableDisableTransModeFields();
         BindAmc(Convert.ToInt32(ddlExchange.SelectedValue));
         ddlFolioType.SelectedIndex = 0;
         ddlTransMode.SelectedIndex = 0;
@@ -1523,9 +1524,9 @@ public class MF_frmUnitHoldings : BasePage
         {
             grdUnitHoldingDetails.PageIndex = e.NewPageIndex;
             string[] arrHoldingKey = ViewState["HoldingDetailsKey"] as string[];
-            if (arrHoldingKey != null && arrHoldingKey.Length == 5)
+            if (arrHoldingKey != null && arrHoldingKey.Length == 6)
             {
-                BindData(arrHoldingKey[0], arrHoldingKey[1], arrHoldingKey[2], arrHoldingKey[3], arrHoldingKey[4], Convert.ToString(1));
+                BindData(arrHoldingKey[0], arrHoldingKey[1], arrHoldingKey[2], arrHoldingKey[3], arrHoldingKey[4], arrHoldingKey[5]);
             }
         }
         catch (Exception ex)
