@@ -313,12 +313,12 @@ public class MF_frmUnitHoldings : BasePage
 
         if (dtColumnsTable.Rows.Count > 0)
         {
-            DataRow drDelButton = dtColumnsTable.NewRow();
-            drDelButton["nColId"] = "100001";
-            dtColumnsTable.Rows.Add(drDelButton);
-            DataRow drDelButton2 = dtColumnsTable.NewRow();
-            drDelButton2["nColId"] = "100002";
-            dtColumnsTable.Rows.Add(drDelButton2);
+            DataRow drClientStatus = dtColumnsTable.NewRow();
+            drClientStatus["nColId"] = "100001";
+            dtColumnsTable.Rows.Add(drClientStatus);
+            DataRow drTransactionAllowed = dtColumnsTable.NewRow();
+            drTransactionAllowed["nColId"] = "100002";
+            dtColumnsTable.Rows.Add(drTransactionAllowed);
             foreach (DataRow dr in dtColumnsTable.Rows)
             {
                 strColId = Convert.ToString(dr["nColId"]);
@@ -337,27 +337,27 @@ public class MF_frmUnitHoldings : BasePage
                 }
                 else if (strColId == "208")
                 {
-                    ButtonField btnView = new ButtonField();
-                    btnView.ButtonType = ButtonType.Link;
-                    btnView.Text = "X";
-                    btnView.CommandName = "DelHolding";
-                    btnView.HeaderText = strColId;
+                    ButtonField btnDelete = new ButtonField();
+                    btnDelete.ButtonType = ButtonType.Link;
+                    btnDelete.Text = "X";
+                    btnDelete.CommandName = "DelHolding";
+                    btnDelete.HeaderText = strColId;
                     if (dcAllowedColumns.ContainsKey(strColId))
                     {
-                        btnView.HeaderStyle.Width = dcAllowedColumns[strColId].ColumnWidth;
+                        btnDelete.HeaderStyle.Width = dcAllowedColumns[strColId].ColumnWidth;
                     }
-                    grdUnitHoldings.Columns.Add(btnView);
+                    grdUnitHoldings.Columns.Add(btnDelete);
                 }
                 else
                 {
-                    BoundField boundcoulmn = new BoundField();
-                    boundcoulmn.DataField = strColId;
-                    boundcoulmn.HeaderText = strColId;
+                    BoundField boundColumn = new BoundField();
+                    boundColumn.DataField = strColId;
+                    boundColumn.HeaderText = strColId;
                     if (dcAllowedColumns.ContainsKey(strColId))
                     {
-                        boundcoulmn.HeaderStyle.Width = dcAllowedColumns[strColId].ColumnWidth;
+                        boundColumn.HeaderStyle.Width = dcAllowedColumns[strColId].ColumnWidth;
                     }
-                    grdUnitHoldings.Columns.Add(boundcoulmn);
+                    grdUnitHoldings.Columns.Add(boundColumn);
                 }
                 if (dcAllowedColumns.ContainsKey(strColId))
                 {
@@ -811,44 +811,44 @@ public class MF_frmUnitHoldings : BasePage
                         }
                         else
                         {
-                            ImageButton goButton = new ImageButton();
+                            ImageButton imgBuy = new ImageButton();
                             if (isSendOrderAllowed)
                             {
-                                goButton.OnClientClick = "javascript:return PopulateScripInOE('UH','" + strClientId + "','" +
+                                imgBuy.OnClientClick = "javascript:return PopulateScripInOE('UH','" + strClientId + "','" +
                                                          strGroupId + "','" + strSchemeCode + "','" + strFundDesc + "','" + strAMCCode + "','" +
                                                          "P" + "','" + strExchangeCode + "','" +
                                                          Convert.ToString(1) + "','" + strAllocationMode + "','" + strFolioNo + "','" +
                                                          string.Empty + "','" + string.Empty + "','" + string.Empty + "');";
-                                goButton.ImageUrl = IMAGESFolder + "btn_buy_enabled.jpg";
-                                goButton.CssClass = "mL2";
+                                imgBuy.ImageUrl = IMAGESFolder + "btn_buy_enabled.jpg";
+                                imgBuy.CssClass = "mL2";
                             }
                             else
                             {
-                                goButton.OnClientClick = "javascript:return false;";
-                                goButton.ImageUrl = IMAGESFolder + "btn_buy.jpg";
-                                goButton.CssClass = "mL2 mwRwCsr";
+                                imgBuy.OnClientClick = "javascript:return false;";
+                                imgBuy.ImageUrl = IMAGESFolder + "btn_buy.jpg";
+                                imgBuy.CssClass = "mL2 mwRwCsr";
                             }
 
-                            grRow.Cells[iColHeadIndex].Controls.Add(goButton);
+                            grRow.Cells[iColHeadIndex].Controls.Add(imgBuy);
 
-                            ImageButton goButton1 = new ImageButton();
+                            ImageButton imgSell = new ImageButton();
                             if (isRedeemAllowed)
                             {
-                                goButton1.OnClientClick = "javascript:return PopulateScripInOE('UH','" + strClientId + "','" +
+                                imgSell.OnClientClick = "javascript:return PopulateScripInOE('UH','" + strClientId + "','" +
                                                           strGroupId + "','" + strSchemeCode + "','" + strFundDesc + "','" + strAMCCode + "','" +
                                                           "R" + "','" + strExchangeCode + "','" +
                                                           Convert.ToString(1) + "','" + strAllocationMode + "','" + strFolioNo + "','" +
                                                           string.Empty + "','" + string.Empty + "','" + string.Empty + "');";
-                                goButton1.ImageUrl = IMAGESFolder + "btn_sell_enabled.jpg";
-                                goButton1.CssClass = "mL2";
+                                imgSell.ImageUrl = IMAGESFolder + "btn_sell_enabled.jpg";
+                                imgSell.CssClass = "mL2";
                             }
                             else
                             {
-                                goButton1.OnClientClick = "javascript:return false;";
-                                goButton1.ImageUrl = IMAGESFolder + "btn_sell.jpg";
-                                goButton1.CssClass = "mL2 mwRwCsr";
+                                imgSell.OnClientClick = "javascript:return false;";
+                                imgSell.ImageUrl = IMAGESFolder + "btn_sell.jpg";
+                                imgSell.CssClass = "mL2 mwRwCsr";
                             }
-                            grRow.Cells[iColHeadIndex].Controls.Add(goButton1);
+                            grRow.Cells[iColHeadIndex].Controls.Add(imgSell);
 
                             ImageButton imgSIP = new ImageButton();
                             if (isSIPAllowed)
@@ -1041,17 +1041,17 @@ public class MF_frmUnitHoldings : BasePage
                     {
                         if (!string.IsNullOrEmpty(grRow.Cells[iColHeadIndex].Text) && grRow.Cells[iColHeadIndex].Text != "&nbsp;")
                         {
-                            DateTime strDate = DateTime.Parse(grRow.Cells[iColHeadIndex].Text);
-                            grRow.Cells[iColHeadIndex].Text = strDate.ToString("dd-MMM-yyyy   HH:mm:ss");
+                            DateTime dtDate = DateTime.Parse(grRow.Cells[iColHeadIndex].Text);
+                            grRow.Cells[iColHeadIndex].Text = dtDate.ToString("dd-MMM-yyyy   HH:mm:ss");
                         }
                     }
                 }
             }
             else if (RowType == DataControlRowType.Footer)
             {
-                DataView v1 = new DataView(dtUnitHoldings);
-                v1.RowFilter = "[231] = 1";
-                DataTable dtMainRecords = v1.ToTable();
+                DataView dvMainRecords = new DataView(dtUnitHoldings);
+                dvMainRecords.RowFilter = "[231] = 1";
+                DataTable dtMainRecords = dvMainRecords.ToTable();
                 object objSum = null;
                 for (int iColFootIndex = 0; iColFootIndex < gvHeaderRow.Cells.Count; iColFootIndex++)
                 {
@@ -1404,23 +1404,23 @@ public class MF_frmUnitHoldings : BasePage
                 }
             }
         }
-        DataView v1 = dtBindExchange.DefaultView;
-        v1.RowFilter = "nExchangeCode IN (" + "1" + ")";
-        DataTable dttable = v1.ToTable(true, "sExchangeName", "nExchangeCode");
+        DataView dvExchange = dtBindExchange.DefaultView;
+        dvExchange.RowFilter = "nExchangeCode IN (" + "1" + ")";
+        DataTable dtExchange = dvExchange.ToTable(true, "sExchangeName", "nExchangeCode");
 
         if (!string.IsNullOrEmpty(strAllExchange.Trim()))
         {
-            DataRow dr = dttable.NewRow();
+            DataRow dr = dtExchange.NewRow();
             dr["sExchangeName"] = "Exchange";
             dr["nExchangeCode"] = iCombinedExchange;
-            dttable.Rows.Add(dr);
+            dtExchange.Rows.Add(dr);
         }
 
-        ddlExchange.DataSource = dttable;
+        ddlExchange.DataSource = dtExchange;
         ddlExchange.DataTextField = "sExchangeName";
         ddlExchange.DataValueField = "nExchangeCode";
         ddlExchange.DataBind();
-        v1.RowFilter = string.Empty;
+        dvExchange.RowFilter = string.Empty;
 
         if (!string.IsNullOrEmpty(strAllExchange.Trim()))
         {
