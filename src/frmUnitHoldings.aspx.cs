@@ -188,11 +188,11 @@ public class MF_frmUnitHoldings : BasePage
                 }
             }
             ListItem li = new ListItem();
-            li.Value = Convert.ToString(0);
+            li.Value = "0";
             li.Text = "All";
             ddlFundName.Items.Insert(0, li);
             ListItem lis = new ListItem();
-            lis.Value = Convert.ToString(0);
+            lis.Value = "0";
             lis.Text = "All";
             ddlFolioType.Items.Insert(0, lis);
             ddlFolioType.Items.Insert(1, "ONLINE");
@@ -454,8 +454,7 @@ public class MF_frmUnitHoldings : BasePage
                             e.Row.Cells[iCellNo].Visible = true;
                         }
                     }
-                    string formattedText = FT.GenericBL.ResourceManager.GetCultureSpecificNames(e.Row.Cells[iCellNo].Text);
-                    e.Row.Cells[iCellNo].Text = formattedText;
+                    e.Row.Cells[iCellNo].Text = ResourceManager.GetCultureSpecificNames(e.Row.Cells[iCellNo].Text);
                 }
             }
             else
@@ -491,7 +490,7 @@ public class MF_frmUnitHoldings : BasePage
 
     private bool IsTransactionEnabled(string strValue)
     {
-        if (strValue == Convert.ToString(1))
+        if (strValue == "1")
         {
             return true;
         }
@@ -567,7 +566,7 @@ public class MF_frmUnitHoldings : BasePage
                         {
                             grRow.Cells[iColHeadIndex1].Visible = false;
                         }
-                        if (!FT.GenericBL.GenericConfigManager.IsAdminUser)
+                        if (!GenericConfigManager.IsAdminUser)
                         {
                             if (hdExchangeAllowed.Value == "1") //No Exchangemode allowed.                        
                             {
@@ -661,17 +660,17 @@ public class MF_frmUnitHoldings : BasePage
                             intViewColIndex = iColHeadIndex1;
                             break;
                         case "232":
-                            isSendOrderAllowed = (IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text)); break;
+                            isSendOrderAllowed = IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text); break;
                         case "233":
-                            isRedeemAllowed = (IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text)); break;
+                            isRedeemAllowed = IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text); break;
                         case "234":
-                            isSIPAllowed = (IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text)); break;
+                            isSIPAllowed = IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text); break;
                         case "235":
-                            isSWPAllowed = (IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text)); break;
+                            isSWPAllowed = IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text); break;
                         case "236":
-                            isSTPAllowed = (IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text)); break;
+                            isSTPAllowed = IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text); break;
                         case "237":
-                            isDRSendRedeemAllowed = (IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text)); break;
+                            isDRSendRedeemAllowed = IsTransactionEnabled(grRow.Cells[iColHeadIndex1].Text); break;
                         case "218":
                             strRTAHolderCode = grRow.Cells[iColHeadIndex1].Text; break;
                         case "432":
@@ -737,7 +736,7 @@ public class MF_frmUnitHoldings : BasePage
                         {
                             grRow.Cells[iColHeadIndex].Visible = false;
                         }
-                        if (!FT.GenericBL.GenericConfigManager.IsAdminUser)
+                        if (!GenericConfigManager.IsAdminUser)
                         {
                             if (hdExchangeAllowed.Value == "1") //No Exchangemode allowed.                        
                             {
@@ -817,7 +816,7 @@ public class MF_frmUnitHoldings : BasePage
                                 imgBuy.OnClientClick = "javascript:return PopulateScripInOE('UH','" + strClientId + "','" +
                                                          strGroupId + "','" + strSchemeCode + "','" + strFundDesc + "','" + strAMCCode + "','" +
                                                          "P" + "','" + strExchangeCode + "','" +
-                                                         Convert.ToString(1) + "','" + strAllocationMode + "','" + strFolioNo + "','" +
+                                                         "1" + "','" + strAllocationMode + "','" + strFolioNo + "','" +
                                                          string.Empty + "','" + string.Empty + "','" + string.Empty + "');";
                                 imgBuy.ImageUrl = IMAGESFolder + "btn_buy_enabled.jpg";
                                 imgBuy.CssClass = "mL2";
@@ -837,7 +836,7 @@ public class MF_frmUnitHoldings : BasePage
                                 imgSell.OnClientClick = "javascript:return PopulateScripInOE('UH','" + strClientId + "','" +
                                                           strGroupId + "','" + strSchemeCode + "','" + strFundDesc + "','" + strAMCCode + "','" +
                                                           "R" + "','" + strExchangeCode + "','" +
-                                                          Convert.ToString(1) + "','" + strAllocationMode + "','" + strFolioNo + "','" +
+                                                          "1" + "','" + strAllocationMode + "','" + strFolioNo + "','" +
                                                           string.Empty + "','" + string.Empty + "','" + string.Empty + "');";
                                 imgSell.ImageUrl = IMAGESFolder + "btn_sell_enabled.jpg";
                                 imgSell.CssClass = "mL2";
@@ -857,7 +856,7 @@ public class MF_frmUnitHoldings : BasePage
                                                        strSchemeCode + "','" +
                                                        strFundDesc + "','" + strAMCCode + "','" +
                                                        "SIP" + "','" + strExchangeCode + "','" +
-                                                       Convert.ToString(1) + "','" + strAllocationMode + "','" + strFolioNo + "','" +
+                                                       "1" + "','" + strAllocationMode + "','" + strFolioNo + "','" +
                                                        string.Empty + "','" + string.Empty + "','" + string.Empty + "');";
                                 imgSIP.ImageUrl = IMAGESFolder + "btn_SIP_enabled.gif";
                             }
@@ -879,7 +878,7 @@ public class MF_frmUnitHoldings : BasePage
                                                        strSchemeCode + "','" +
                                                        strFundDesc + "','" + strAMCCode + "','" +
                                                        "SWP" + "','" + strExchangeCode + "','" +
-                                                       Convert.ToString(1) + "','" + strAllocationMode + "','" + strFolioNo + "','" +
+                                                       "1" + "','" + strAllocationMode + "','" + strFolioNo + "','" +
                                                        string.Empty + "','" + string.Empty + "','" + string.Empty + "');";
                                 imgSWP.ImageUrl = IMAGESFolder + "btn_SWP_enabled.gif";
                             }
@@ -898,7 +897,7 @@ public class MF_frmUnitHoldings : BasePage
                                                           strSchemeCode + "','" +
                                                           strFundDesc + "','" + strAMCCode + "','" +
                                                           "Switch" + "','" + strExchangeCode + "','" +
-                                                          Convert.ToString(1) + "','" + strAllocationMode + "','" + strFolioNo + "','" +
+                                                          "1" + "','" + strAllocationMode + "','" + strFolioNo + "','" +
                                                           string.Empty + "','" + string.Empty + "','" + string.Empty + "');";
                                 imgSwitch.ImageUrl = IMAGESFolder + "btn_Switch_enabled.gif";
 
@@ -918,7 +917,7 @@ public class MF_frmUnitHoldings : BasePage
                                                        strSchemeCode + "','" +
                                                        strFundDesc + "','" + strAMCCode + "','" +
                                                        "STP" + "','" + strExchangeCode + "','" +
-                                                       Convert.ToString(1) + "','" + strAllocationMode + "','" + strFolioNo + "','" +
+                                                       "1" + "','" + strAllocationMode + "','" + strFolioNo + "','" +
                                                        string.Empty + "','" + string.Empty + "','" +
                                                        string.Empty + "');";
                                 imgSTP.ImageUrl = IMAGESFolder + "btn_STP_enabled.gif";
@@ -966,7 +965,7 @@ public class MF_frmUnitHoldings : BasePage
                     else if (strHeaderText == "231")
                     {
                         string strStatus = grRow.Cells[iColHeadIndex].Text;
-                        if (strStatus == Convert.ToString(1))
+                        if (strStatus == "1")
                         {
                             if (strTransact == "ONLINE")
                             {
@@ -996,11 +995,11 @@ public class MF_frmUnitHoldings : BasePage
                             }
 
                         }
-                        if (strStatus == Convert.ToString(1))
+                        if (strStatus == "1")
                         {
                             grRow.Cells[iColHeadIndex].Text = "Active";
                         }
-                        else if (strStatus == Convert.ToString(0))
+                        else if (strStatus == "0")
                         {
                             grRow.Cells[iColHeadIndex].Text = "InActive";
                         }
@@ -1009,7 +1008,7 @@ public class MF_frmUnitHoldings : BasePage
                     {
                         string strStatus = grRow.Cells[iColHeadIndex].Text;
                         // For Client Id Status
-                        if (strStatus == Convert.ToString(9))
+                        if (strStatus == "9")
                         {
                             grRow.Cells[intGoColIndex].Text = "";
                         }
@@ -1019,7 +1018,7 @@ public class MF_frmUnitHoldings : BasePage
                     else if (strHeaderText == "100002")
                     {
                         string strStatus = grRow.Cells[iColHeadIndex].Text;
-                        if (strStatus == Convert.ToString(0))
+                        if (strStatus == "0")
                         {
                             grRow.Cells[intGoColIndex].Text = "";
                         }
@@ -1075,7 +1074,7 @@ public class MF_frmUnitHoldings : BasePage
                         {
                             grRow.Cells[iColFootIndex].Visible = false;
                         }
-                        if (!FT.GenericBL.GenericConfigManager.IsAdminUser)
+                        if (!GenericConfigManager.IsAdminUser)
                         {
                             if (hdExchangeAllowed.Value == "1") //No Exchangemode allowed.                        
                             {
@@ -1425,7 +1424,7 @@ public class MF_frmUnitHoldings : BasePage
         if (!string.IsNullOrEmpty(strAllExchange.Trim()))
         {
             ListItem li = new ListItem();
-            li.Value = Convert.ToString(0);
+            li.Value = "0";
             li.Text = "All";
             ddlExchange.Items.Insert(0, li);
         }
@@ -1474,7 +1473,7 @@ public class MF_frmUnitHoldings : BasePage
         ddlFundName.DataValueField = "sAMCCode";
         ddlFundName.DataBind();
         ListItem li = new ListItem();
-        li.Value = Convert.ToString(0);
+        li.Value = "0";
         li.Text = "All";
         ddlFundName.Items.Insert(0, li);
     }
@@ -1543,8 +1542,7 @@ public class MF_frmUnitHoldings : BasePage
             {
                 for (int iCellNo = 0; iCellNo < e.Row.Cells.Count; iCellNo++)
                 {
-                    string formattedText = FT.GenericBL.ResourceManager.GetCultureSpecificNames(e.Row.Cells[iCellNo].Text);
-                    e.Row.Cells[iCellNo].Text = formattedText;
+                    e.Row.Cells[iCellNo].Text = ResourceManager.GetCultureSpecificNames(e.Row.Cells[iCellNo].Text);
                 }
             }
             if (e.Row.RowType == DataControlRowType.DataRow)
@@ -1556,7 +1554,7 @@ public class MF_frmUnitHoldings : BasePage
 
                 if (!string.IsNullOrEmpty(drv["sNAV"].ToString()))
                 {
-                    lblNAV.Text = (drv["sNAV"].ToString()) + " as on " + (drv["dtNAVDate"].ToString());
+                    lblNAV.Text = drv["sNAV"].ToString() + " as on " + drv["dtNAVDate"].ToString();
                 }
             }
             if (e.Row.RowType != DataControlRowType.Pager && e.Row.RowType != DataControlRowType.EmptyDataRow)
@@ -1619,7 +1617,7 @@ public class MF_frmUnitHoldings : BasePage
                 grdUnitHoldingDetails.DataBind();
                 if (objGenResp.ResponseDataset.Tables[1] != null && objGenResp.ResponseDataset.Tables[1].Rows.Count > 0)
                 {
-                    if (strExchCode != Convert.ToString(1))
+                    if (strExchCode != "1")
                     {
                         divTransMode.Visible = true;
                     }
@@ -1637,11 +1635,11 @@ public class MF_frmUnitHoldings : BasePage
                             lblTransModeVal.Text = "Physical";
                         }
                     }
-                    if (objGenResp.ResponseDataset.Tables[1].Rows[0]["nStatus"].ToString() == Convert.ToString(1))
+                    if (objGenResp.ResponseDataset.Tables[1].Rows[0]["nStatus"].ToString() == "1")
                     {
                         lblStatus.Text = "Active";
                     }
-                    else if (objGenResp.ResponseDataset.Tables[1].Rows[0]["nStatus"].ToString() == Convert.ToString(0))
+                    else if (objGenResp.ResponseDataset.Tables[1].Rows[0]["nStatus"].ToString() == "0")
                     {
                         lblStatus.Text = "InActive";
                     }
@@ -1679,14 +1677,14 @@ public class MF_frmUnitHoldings : BasePage
     {
         ddlTransMode.Items.Clear();
 
-        if (ddlExchange.SelectedValue == Convert.ToString(0))
+        if (ddlExchange.SelectedValue == "0")
         {
             ddlTransMode.Items.Add(new ListItem("All", "A") { Selected = true });
             ddlTransMode.Items.Add(new ListItem("Demat", "D"));
             ddlTransMode.Items.Add(new ListItem("Web", "P"));
             ddlTransMode.Items.Add(new ListItem("Physical", "E"));
         }
-        else if (ddlExchange.SelectedValue == Convert.ToString(1))
+        else if (ddlExchange.SelectedValue == "1")
         {
             ddlTransMode.Items.Add(new ListItem("All", "A") { Selected = true });
             ddlTransMode.Items.Add(new ListItem("Web", "P"));
