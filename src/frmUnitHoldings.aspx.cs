@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
@@ -90,21 +89,6 @@ public class MF_frmUnitHoldings : BasePage
    int VAL_CLIENT_STATUS_INDEX = -1;
    int VAL_TRANSACTION_ALLOWED_INDEX = -1;
    DataTable dtColorCode = CacheManager.GetMFMasterFromCache(12, "MFCOLORCODE");
-    protected new DefaultProfile Profile
-    {
-        get
-        {
-            return (DefaultProfile)Context.Profile;
-        }
-    }
-
-    protected ASP.global_asax ApplicationInstance
-    {
-        get
-        {
-            return (ASP.global_asax)Context.ApplicationInstance;
-        }
-    }
 
     protected void Page_Load(object sender, EventArgs e)
     {
