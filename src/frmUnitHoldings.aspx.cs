@@ -97,7 +97,7 @@ public class MF_frmUnitHoldings : BasePage
             SetACLRestrictions();
             if (!GenericConfigManager.IsAdminUser && IsInactiveUser)
             {
-                IsPurchaseAllowed = false;
+                isPurchaseAllowed = false;
             }
             if (!IsPostBack)
             {
@@ -371,34 +371,34 @@ public class MF_frmUnitHoldings : BasePage
                                      objColumnTemplate);
             }
         }
-        MFManager.ColumnTemplate objColumnTemplate1 = new MFManager.ColumnTemplate();
+        MFManager.ColumnTemplate objClientStatusTemplate = new MFManager.ColumnTemplate();
 
-        objColumnTemplate1.DisplayName = "ClientStatus";
-        objColumnTemplate1.DataCSSClass = "txtCt";
-        objColumnTemplate1.HeaderCSSClass = "txtCt";
-        objColumnTemplate1.FooterCSSClass = "txtCt";
-        objColumnTemplate1.ColumnWidth = 20;
-        objColumnTemplate1.ToolTipText = "";
+        objClientStatusTemplate.DisplayName = "ClientStatus";
+        objClientStatusTemplate.DataCSSClass = "txtCt";
+        objClientStatusTemplate.HeaderCSSClass = "txtCt";
+        objClientStatusTemplate.FooterCSSClass = "txtCt";
+        objClientStatusTemplate.ColumnWidth = 20;
+        objClientStatusTemplate.ToolTipText = "";
 
         if (!dcAllowedColumns.ContainsKey("100001"))
         {
             dcAllowedColumns.Add("100001",
-                                 objColumnTemplate1);
+                                 objClientStatusTemplate);
         }
 
-        MFManager.ColumnTemplate objColumnTemplate2 = new MFManager.ColumnTemplate();
+        MFManager.ColumnTemplate objTransactionAllowedTemplate = new MFManager.ColumnTemplate();
 
-        objColumnTemplate2.DisplayName = "ClientStatus";
-        objColumnTemplate2.DataCSSClass = "txtCt";
-        objColumnTemplate2.HeaderCSSClass = "txtCt";
-        objColumnTemplate2.FooterCSSClass = "txtCt";
-        objColumnTemplate2.ColumnWidth = 20;
-        objColumnTemplate2.ToolTipText = "";
+        objTransactionAllowedTemplate.DisplayName = "ClientStatus";
+        objTransactionAllowedTemplate.DataCSSClass = "txtCt";
+        objTransactionAllowedTemplate.HeaderCSSClass = "txtCt";
+        objTransactionAllowedTemplate.FooterCSSClass = "txtCt";
+        objTransactionAllowedTemplate.ColumnWidth = 20;
+        objTransactionAllowedTemplate.ToolTipText = "";
 
         if (!dcAllowedColumns.ContainsKey("100002"))
         {
             dcAllowedColumns.Add("100002",
-                                 objColumnTemplate2);
+                                 objTransactionAllowedTemplate);
         }
     }
 
@@ -785,7 +785,7 @@ public class MF_frmUnitHoldings : BasePage
                     }
                     else if (strHeaderText == "207")
                     {
-                        if (!IsPurchaseAllowed)
+                        if (!isPurchaseAllowed)
                         {
                             if (intGoColIndex != -1)
                             {
@@ -1319,18 +1319,18 @@ public class MF_frmUnitHoldings : BasePage
         if (GenericConfigManager.IsAdminUser)
         {
             isDelAllowed = ACLManager.IsACLAllowed(36);
-            IsPurchaseAllowed = ACLManager.IsACLAllowed(29);          
+            isPurchaseAllowed = ACLManager.IsACLAllowed(29);          
         }
         else
         {
             isDelAllowed = true;
-            IsPurchaseAllowed = true;            
+            isPurchaseAllowed = true;            
         }
     }
 
     bool bExcelClick = false,
          isDelAllowed = false,
-         IsPurchaseAllowed = false;
+         isPurchaseAllowed = false;
     DataTable dtUnitHoldings = null;
 
     private void BindExchangeList()
